@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class PlayerCollisionController : MonoBehaviour
+{
+    private PlayerSizeController m_sizeController;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        m_sizeController = GetComponentInParent<PlayerSizeController>();
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (collision.tag == "Enemy")
+        {
+            GameObject g = collision.gameObject;
+            m_sizeController.HandleEnemyCollision(g);
+            return;
+        }
+
+        if (collision.tag == "Boulder")
+        {
+            m_sizeController.TakeDamage();
+        }
+    }
+}
