@@ -20,6 +20,8 @@ public static partial class Game
             ["GuildhallSplash"] = () => Add<GuildhallSplashTimer>(Make("GuildhallSplashTimer")).delay = 3.0f,
             ["FlyingTrebuchetScreen"] = () => Add<TrebuchetSplashTimer>(Make("TrebuchetSplashTimer")).delay = 3.0f,
             ["MainMenu"] = BuildMainMenu,
+            ["LevelSelect"] = BuildLevelSelect,
+            ["LoadingScene"] = BuildLoadingScene,
             ["Credits"] = () => Button("GoToMenuScene", null, Add<SwitchNewGame>(Make("Credits")).GoToMenuScene),
         };
         Engine.Boot(BuildList, builders);
@@ -84,17 +86,59 @@ public static partial class Game
         return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
     }
 
-    private static void BuildMainMenu()
+    private static MenuSound Menu(GameObject menu)
     {
         Add<AudioSource>(Add<AudioManager>(Make("AudioManager")).gameObject);
-        GameObject menu = Make("MainMenu");
-        SwitchNewGame switcher = Add<SwitchNewGame>(menu);
         MenuSound menuSound = Add<MenuSound>(menu);
         menuSound.menuSelectSound = Silence("MenuSelect", 0.2f);
+        return menuSound;
+    }
+
+    private static void BuildMainMenu()
+    {
+        GameObject menu = Make("MainMenu");
+        SwitchNewGame switcher = Add<SwitchNewGame>(menu);
+        MenuSound menuSound = Menu(menu);
         Add<SceneControllerScript>(menu);
         Button("GoToLevleSelect", menu.transform, menuSound.PlayMenuSound, switcher.GoToLevleSelect);
         Button("GoToControlsSplashScreen", menu.transform, menuSound.PlayMenuSound, switcher.GoToControlsSplashScreen);
         Button("GoToCredits", menu.transform, menuSound.PlayMenuSound, switcher.GoToCredits);
         Button("QuitGame", menu.transform, menuSound.PlayMenuSound, switcher.QuitGame);
+    }
+
+    private static void BuildLevelSelect()
+    {
+        GameObject menu = Make("LevelSelect");
+        SwitchNewGame switcher = Add<SwitchNewGame>(menu);
+        LevelSelection selection = Add<LevelSelection>(menu);
+        LevelSelectProgressController progress = Add<LevelSelectProgressController>(menu);
+        MenuSound menuSound = Menu(menu);
+        UnityAction[] levels = { switcher.GoToLevel1, switcher.GoToLevel2, switcher.GoToLevel3, switcher.GoToLevel4, switcher.GoToLevel5, switcher.GoToLevel6 };
+        for (int level = 1; level <= 6; level++)
+        {
+            Transform button = Button("Level" + level, menu.transform, menuSound.PlayMenuSound, levels[level - 1]).transform;
+            Label("HighScore", button);
+            GameObject dwarfProgress = Make("DwarfProgress", button);
+            Add<Image>(Make("BronzeDwarf", dwarfProgress.transform));
+            Add<Image>(Make("SilverDwarf", dwarfProgress.transform));
+            Add<Image>(Make("GoldDwarf", dwarfProgress.transform));
+        }
+        Button("ShowResetProgressWindow", menu.transform, menuSound.PlayMenuSound, progress.ShowResetProgressWindow);
+        progress.m_resetConfirmationWindow = Make("ResetConfirmationWindow", menu.transform);
+        Button("ResetProgress", progress.m_resetConfirmationWindow.transform, menuSound.PlayMenuSound, progress.ResetProgress);
+        Button("CancelResetProgress", progress.m_resetConfirmationWindow.transform, menuSound.PlayMenuSound, progress.CancelResetProgress);
+        progress.m_resetConfirmationWindow.SetActive(false);
+        Button("GoToMenuScene", menu.transform, menuSound.PlayMenuSound, switcher.GoToMenuScene);
+        Button("LoadLevel1", menu.transform, menuSound.PlayMenuSound, selection.LoadLevel1);
+        Button("LoadLevel2", menu.transform, menuSound.PlayMenuSound, selection.LoadLevel2);
+        Button("LoadLevel3", menu.transform, menuSound.PlayMenuSound, selection.LoadLevel3);
+        Button("LoadLevelMainMenu", menu.transform, menuSound.PlayMenuSound, selection.LoadLevelMainMenu);
+    }
+
+    private static void BuildLoadingScene()
+    {
+        SceneLoader loader = Add<SceneLoader>(Make("SceneLoader"));
+        loader.m_loadingText = Label("LoadingText", null, "Loading");
+        loader.m_maxLoadingAnimationSeconds = 1.0f;
     }
 }

@@ -45,6 +45,7 @@ public static class Program
                     Input.SetTouch(Enum.Parse<TouchPhase>(words[1]), new Vector2(Number(words[2]), Number(words[3])));
                     break;
                 case "press":
+                    Engine.Frame();
                     Game.Press(words[1]);
                     Engine.Frame();
                     Report();
@@ -63,6 +64,11 @@ public static class Program
 
     private static void Report()
     {
+        foreach (string sound in Engine.Sounds)
+        {
+            Console.WriteLine("sound: " + sound);
+        }
+        Engine.Sounds.Clear();
         if (SceneManager.GetActiveScene().name != s_sceneName)
         {
             s_sceneName = SceneManager.GetActiveScene().name;
@@ -70,17 +76,12 @@ public static class Program
         }
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
-            if (!s_texts.TryGetValue(text, out string shown) || shown != text.text)
+            if (s_texts.GetValueOrDefault(text, "") != text.text)
             {
                 s_texts[text] = text.text;
                 Console.WriteLine(text.name + ": " + text.text);
             }
         }
-        foreach (string sound in Engine.Sounds)
-        {
-            Console.WriteLine("sound: " + sound);
-        }
-        Engine.Sounds.Clear();
         s_texts = s_texts.Where(p => p.Key != null).ToDictionary(p => p.Key, p => p.Value);
     }
 }

@@ -17,12 +17,15 @@ public class MenuTests
     }
 
     [Theory]
-    [InlineData("GoToLevleSelect", "LevelSelect")]
-    [InlineData("GoToCredits", "Credits")]
-    [InlineData("GoToControlsSplashScreen", "LoadingScene")]
-    public void MainMenuButtonsLoadTheirScenesWithAClick(string button, string scene)
+    [InlineData("MainMenu", "GoToLevleSelect", "LevelSelect")]
+    [InlineData("MainMenu", "GoToCredits", "Credits")]
+    [InlineData("MainMenu", "GoToControlsSplashScreen", "LoadingScene")]
+    [InlineData("LevelSelect", "Level1", "LoadingScene")]
+    [InlineData("LevelSelect", "GoToMenuScene", "MainMenu")]
+    [InlineData("LevelSelect", "LoadLevel1", "Level3")]
+    public void MenuButtonsLoadTheirScenesWithAClick(string menu, string button, string scene)
     {
-        Play.Start("MainMenu");
+        Play.Start(menu);
         Engine.Sounds.Clear();
         Assert.True(Game.Press(button));
         Engine.Frame();
