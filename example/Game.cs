@@ -24,6 +24,12 @@ public static partial class Game
             ["LoadingScene"] = BuildLoadingScene,
             ["Credits"] = () => Button("GoToMenuScene", null, Add<SwitchNewGame>(Make("Credits")).GoToMenuScene),
         };
+        for (int level = 1; level <= 6; level++)
+        {
+            int number = level;
+            builders["Level" + number] = () => BuildLevel(number, false);
+        }
+        builders["Normelia_WorkingScene"] = () => BuildLevel(1, true);
         Engine.Boot(BuildList, builders);
     }
 

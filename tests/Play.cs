@@ -34,3 +34,28 @@ public static class Play
         return GameObject.Find(name).GetComponent<T>();
     }
 }
+
+public static class Round
+{
+    public static GameObject Start(string scene = "Level1")
+    {
+        Play.Start(scene);
+        Game.Wait(3.1f);
+        return GameObject.Find("Player");
+    }
+
+    public static void Touch(GameObject target)
+    {
+        GameObject.Find("Player").transform.position = target.transform.position;
+        Game.Wait(0.1f);
+    }
+
+    public static void EatEverything()
+    {
+        for (int bites = 0; bites < 100 && Object.FindObjectOfType<EnemyController>() != null && GameObject.Find("Player") != null; bites++)
+        {
+            EnemyController next = Object.FindObjectsOfType<EnemyController>().OrderBy(e => e.GetComponent<SizeCategoryComponent>().currentSizeCategory).First();
+            Touch(next.gameObject);
+        }
+    }
+}

@@ -86,6 +86,14 @@ namespace UnityEngine
             s_mouseDown = buttonDown;
         }
 
+        internal static void Clear()
+        {
+            s_axes.Clear();
+            mousePosition = Vector3.zero;
+            touches = new Touch[0];
+            EndFrame();
+        }
+
         internal static void EndFrame()
         {
             s_keysDown.Clear();

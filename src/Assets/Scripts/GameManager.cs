@@ -162,7 +162,7 @@ public class GameManager : MonoBehaviour
         bigDwarfCountDisplay.text = m_bigDwarfCount.ToString();
         trebuchetCountDisplay.text = m_trebuchetCount.ToString();
 
-        if (Time.realtimeSinceStartup > timeSinceLevelLoadAndCountdown)
+        if (!m_hasGameStarted && Time.realtimeSinceStartup > timeSinceLevelLoadAndCountdown)
         {
             Time.timeScale = 1.0f;
             startTimeField.SetActive(false);
