@@ -133,7 +133,7 @@ public static partial class Game
 
         GameObject player = Make("Player", null, 0.0f, 0.0f, "Player", 9);
         Rigidbody2D body = Add<Rigidbody2D>(player);
-        body.drag = 1.0f;
+        body.drag = keyboard ? 1.0f : 5.0f;
         body.constraints = RigidbodyConstraints2D.FreezeRotation;
         Add<SizeCategoryComponent>(player);
         PlayerSizeController sizeController = Add<PlayerSizeController>(player);
@@ -219,7 +219,7 @@ public static partial class Game
         Trigger("EscapePoint", 0.0f, 10.0f, 2.0f, "EscapePoint");
         Trigger("EscapePoint", 0.0f, -10.0f, 2.0f, "EscapePoint");
         Trigger("SlowTrap", -3.0f, -3.0f, 2.0f, "SlowTrap");
-        Trigger("StunTrap", 3.0f, 3.0f, 2.0f, "StunTrap");
+        Trigger("StunTrap", -3.0f, 3.0f, 2.0f, "StunTrap");
         Add<LevelComplete>(Trigger("LevelExit", -10.0f, -8.0f, 2.0f));
         DwarfSpawnController spawner = Add<DwarfSpawnController>(Make("DwarfSpawner"));
         spawner.m_dwarf = dwarfPrefab;

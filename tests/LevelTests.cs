@@ -97,9 +97,9 @@ public class LevelTests
         Input.SetTouch(TouchPhase.Began, new Vector2(Camera.ScreenWidth / 2, Camera.ScreenHeight / 2));
         Game.Wait(0.1f);
         Input.SetTouch(TouchPhase.Moved, new Vector2(Camera.ScreenWidth / 2, Camera.ScreenHeight / 2 - 50.0f));
-        Game.Wait(0.5f);
-        Assert.True(body.velocity.y < 0.0f && player.transform.position.y < -2.0f);
-        Game.Wait(0.6f);
+        Game.Wait(0.2f);
+        Assert.True(body.velocity.y < 0.0f && player.transform.position.y < -1.0f);
+        Game.Wait(0.9f);
         Assert.Equal(0.0f, body.velocity.magnitude);
         Input.SetTouch(TouchPhase.Ended, Vector2.zero);
 
@@ -110,7 +110,7 @@ public class LevelTests
         Game.Wait(0.1f);
         Input.SetMouse(new Vector3(0.0f, Camera.ScreenHeight / 2, 0.0f), false);
         Game.Wait(0.2f);
-        Assert.True(body.velocity.x < -5.0f);
+        Assert.True(body.velocity.x < 0.0f && player.transform.position.x < -1.0f);
 
         player = Round.Start("Normelia_WorkingScene");
         Input.SetAxis("Vertical", 1.0f);
