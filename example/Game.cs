@@ -30,6 +30,7 @@ public static partial class Game
             builders["Level" + number] = () => BuildLevel(number, false);
         }
         builders["Normelia_WorkingScene"] = () => BuildLevel(1, true);
+        builders["TouchAndHoldScene"] = () => BuildLevel(0, false);
         Engine.Boot(BuildList, builders);
     }
 
@@ -106,6 +107,7 @@ public static partial class Game
         SwitchNewGame switcher = Add<SwitchNewGame>(menu);
         MenuSound menuSound = Menu(menu);
         Add<SceneControllerScript>(menu);
+        MenuMusic();
         Button("GoToLevleSelect", menu.transform, menuSound.PlayMenuSound, switcher.GoToLevleSelect);
         Button("GoToControlsSplashScreen", menu.transform, menuSound.PlayMenuSound, switcher.GoToControlsSplashScreen);
         Button("GoToCredits", menu.transform, menuSound.PlayMenuSound, switcher.GoToCredits);

@@ -69,6 +69,34 @@ public static partial class Game
         return dwarf;
     }
 
+    private static void Trebuchet(Transform parent, GameObject loot, int lootCount)
+    {
+        GameObject trebuchet = Make("Trebuchet", parent, 7.0f, 4.0f, "Untagged", 10);
+        Add<SizeCategoryComponent>(trebuchet).currentSizeCategory = SizeCategory.Medium;
+        TrebuchetController trebuchetController = Add<TrebuchetController>(trebuchet);
+        trebuchetController.timeBonus = 4.0f;
+        trebuchetController.m_loot = loot;
+        trebuchetController.m_lootCount = lootCount;
+        trebuchetController.m_shotRange = 6.0f;
+        trebuchetController.trebuchetDeathEffect = Effect("TrebuchetDeathEffect");
+        trebuchetController.trebuchetBreakSound = Silence("TrebuchetBreak", 1.0f);
+        GameObject boulder = Make("Boulder", null, 0.0f, 0.0f, "Untagged", 10);
+        Add<Rigidbody2D>(boulder).drag = 1.0f;
+        Add<BoulderController>(boulder);
+        Add<Destroyer>(boulder);
+        CircleCollider2D kittyCollider = Add<CircleCollider2D>(Make("KittyCollider", boulder.transform, 0.0f, 0.0f, "Boulder", 10));
+        kittyCollider.isTrigger = true;
+        kittyCollider.radius = 0.4f;
+        trebuchetController.m_boulderPrefab = Engine.Prefab(boulder);
+        BoxCollider2D trebuchetBody = Add<BoxCollider2D>(Make("Body", trebuchet.transform, 0.0f, 0.0f, "Enemy", 10));
+        trebuchetBody.isTrigger = true;
+        trebuchetBody.size = new Vector2(2.0f, 2.0f);
+        GameObject arm = Make("Arm", trebuchet.transform);
+        Add<Animator>(arm).AddEvent("Fire", "Shoot");
+        Outline(arm);
+        Add<TrebuchetShoot>(arm);
+    }
+
     private static GameObject Trigger(string name, float x, float y, float size, string tag = "Untagged")
     {
         GameObject trigger = Make(name, null, x, y, tag);
@@ -80,6 +108,7 @@ public static partial class Game
 
     private static void BuildLevel(int level, bool keyboard)
     {
+        bool tutorial = level == 0;
         int smallPerSide = level + 1;
         int lootCount = 3;
         s_deathEffect = Effect("DeathEffect");
@@ -90,10 +119,10 @@ public static partial class Game
 
         GameManager gameManager = Add<GameManager>(Make("GameManager"));
         gameManager.timeRemaining = 60.0f;
-        gameManager.m_smallDwarfCount = 4 * smallPerSide;
-        gameManager.m_bigDwarfCount = 1;
-        gameManager.m_trebuchetCount = 1;
-        gameManager.m_perfectDwarfCount = 4 * smallPerSide + 2 + lootCount;
+        gameManager.m_smallDwarfCount = tutorial ? 1 : 4 * smallPerSide;
+        gameManager.m_bigDwarfCount = tutorial ? 0 : 1;
+        gameManager.m_trebuchetCount = tutorial ? 0 : 1;
+        gameManager.m_perfectDwarfCount = tutorial ? 10 : 4 * smallPerSide + 2 + lootCount;
         gameManager.m_bronzeDwarfCount = gameManager.m_perfectDwarfCount / 4;
         gameManager.m_silverDwarfCount = gameManager.m_perfectDwarfCount / 2;
         gameManager.m_goldDwarfCount = gameManager.m_perfectDwarfCount * 3 / 4;
@@ -126,8 +155,8 @@ public static partial class Game
         Label("PerfectText", scoreDisplay.transform, "Congrats, you ate perfectly!").gameObject.SetActive(false);
         Button("Retry", scoreDisplay.transform, pause.RestartGame);
         Button("FailureRetry", scoreDisplay.transform, pause.RestartGame).gameObject.SetActive(false);
-        UnityAction[] nextLevels = { switcher.GoToLevel2, switcher.GoToLevel3, switcher.GoToLevel4, switcher.GoToLevel5, switcher.GoToLevel6, switcher.GoToMenuScene };
-        Button("NextLevel", scoreDisplay.transform, nextLevels[level - 1]);
+        UnityAction[] nextLevels = { switcher.GoToLevel1, switcher.GoToLevel2, switcher.GoToLevel3, switcher.GoToLevel4, switcher.GoToLevel5, switcher.GoToLevel6, switcher.GoToMenuScene };
+        Button("NextLevel", scoreDisplay.transform, nextLevels[level]);
         Label("DwarvesEatenDisplay", scoreDisplay.transform);
         Label("DwarvesEscapedDisplay", scoreDisplay.transform);
 
@@ -181,38 +210,17 @@ public static partial class Game
         for (int side = 0; side < 4; side++)
         {
             Transform holder = Make(sides[side], smallDwarves).transform;
-            for (int i = 0; i < smallPerSide; i++)
+            for (int i = 0; i < (tutorial ? (side == 2 ? 1 : 0) : smallPerSide); i++)
             {
                 Vector2 place = places[side] + (places[side].x == 0.0f ? new Vector2(2.0f * i, 0.0f) : new Vector2(0.0f, 2.0f * i));
                 Dwarf("Dwarf", holder, place.x, place.y, SizeCategory.Small);
             }
         }
-        Dwarf("BigDwarf", Make("BigDwarves", enemies).transform, 6.0f, -5.0f, SizeCategory.Medium);
-
-        GameObject trebuchet = Make("Trebuchet", Make("Trebuchets", enemies).transform, 7.0f, 4.0f, "Untagged", 10);
-        Add<SizeCategoryComponent>(trebuchet).currentSizeCategory = SizeCategory.Medium;
-        TrebuchetController trebuchetController = Add<TrebuchetController>(trebuchet);
-        trebuchetController.timeBonus = 4.0f;
-        trebuchetController.m_loot = dwarfPrefab;
-        trebuchetController.m_lootCount = lootCount;
-        trebuchetController.m_shotRange = 6.0f;
-        trebuchetController.trebuchetDeathEffect = Effect("TrebuchetDeathEffect");
-        trebuchetController.trebuchetBreakSound = Silence("TrebuchetBreak", 1.0f);
-        GameObject boulder = Make("Boulder", null, 0.0f, 0.0f, "Untagged", 10);
-        Add<Rigidbody2D>(boulder).drag = 1.0f;
-        Add<BoulderController>(boulder);
-        Add<Destroyer>(boulder);
-        CircleCollider2D kittyCollider = Add<CircleCollider2D>(Make("KittyCollider", boulder.transform, 0.0f, 0.0f, "Boulder", 10));
-        kittyCollider.isTrigger = true;
-        kittyCollider.radius = 0.4f;
-        trebuchetController.m_boulderPrefab = Engine.Prefab(boulder);
-        BoxCollider2D trebuchetBody = Add<BoxCollider2D>(Make("Body", trebuchet.transform, 0.0f, 0.0f, "Enemy", 10));
-        trebuchetBody.isTrigger = true;
-        trebuchetBody.size = new Vector2(2.0f, 2.0f);
-        GameObject arm = Make("Arm", trebuchet.transform);
-        Add<Animator>(arm).AddEvent("Fire", "Shoot");
-        Outline(arm);
-        Add<TrebuchetShoot>(arm);
+        if (!tutorial)
+        {
+            Dwarf("BigDwarf", Make("BigDwarves", enemies).transform, 6.0f, -5.0f, SizeCategory.Medium);
+            Trebuchet(Make("Trebuchets", enemies).transform, dwarfPrefab, lootCount);
+        }
 
         Trigger("EscapePoint", -14.0f, 0.0f, 2.0f, "EscapePoint");
         Trigger("EscapePoint", 14.0f, 0.0f, 2.0f, "EscapePoint");
@@ -221,8 +229,43 @@ public static partial class Game
         Trigger("SlowTrap", -3.0f, -3.0f, 2.0f, "SlowTrap");
         Trigger("StunTrap", -3.0f, 3.0f, 2.0f, "StunTrap");
         Add<LevelComplete>(Trigger("LevelExit", -10.0f, -8.0f, 2.0f));
+        OutroInstancer outroInstancer = Add<OutroInstancer>(Make("OutroInstancer"));
+        outroInstancer.transitionFrom = Engine.Prefab(MenuMusic());
+        outroInstancer.transitionTo = Engine.Prefab(Music("MusicBridge", 2.0f, 0.0f, 1.0f));
+        AudioBridge bridge = Add<AudioBridge>(outroInstancer.transitionTo);
+        bridge.bridgeTo = Engine.Prefab(Music("LevelMusic", 8.0f, 0.0f, 4.0f));
+        if (tutorial)
+        {
+            Transform hints = Make("Hints").transform;
+            Label("MoveText", hints, "Touch and hold to move", "moveText");
+            Label("EatText", hints, "Eat the dwarf", "eatText");
+            Label("GrowText", hints, "Eat dwarves to grow", "growText");
+            Add<MoveEatGrow>(Make("EventSystem"));
+            ControlSplashTimer splashTimer = Add<ControlSplashTimer>(Make("ControlSplashTimer"));
+            splashTimer.eventSystem = GameObject.Find("EventSystem");
+            splashTimer.delay = 2.0f;
+        }
         DwarfSpawnController spawner = Add<DwarfSpawnController>(Make("DwarfSpawner"));
         spawner.m_dwarf = dwarfPrefab;
-        spawner.m_spawnZones = level == 1 ? new GameObject[0] : new[] { Make("SpawnZone", null, 10.0f, -8.0f) };
+        spawner.m_spawnZones = level <= 1 ? new GameObject[0] : new[] { Make("SpawnZone", null, 10.0f, -8.0f) };
+    }
+
+    private static GameObject Music(string name, float clipSeconds, float startTime, float endTime)
+    {
+        GameObject music = Make(name, null, 0.0f, 0.0f, "Music");
+        Add<AudioSource>(music);
+        Add<AudioClipper>(music);
+        AudioPlayer player = Add<AudioPlayer>(music);
+        player.m_clip = Silence(name, clipSeconds);
+        player.startTime = startTime;
+        player.endTime = endTime;
+        return music;
+    }
+
+    private static GameObject MenuMusic()
+    {
+        GameObject music = Music("MenuMusic", 8.0f, 1.0f, 3.0f);
+        Add<DoNotDestroy>(music);
+        return music;
     }
 }

@@ -73,15 +73,16 @@ public static class Program
         {
             s_sceneName = SceneManager.GetActiveScene().name;
             Console.WriteLine("scene: " + s_sceneName);
+            return;
         }
-        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+        Text[] texts = UnityEngine.Object.FindObjectsOfType<Text>();
+        foreach (Text text in texts)
         {
-            if (s_texts.GetValueOrDefault(text, "") != text.text)
+            if (text.text != "" && s_texts.GetValueOrDefault(text) != text.text)
             {
-                s_texts[text] = text.text;
                 Console.WriteLine(text.name + ": " + text.text);
             }
         }
-        s_texts = s_texts.Where(p => p.Key != null).ToDictionary(p => p.Key, p => p.Value);
+        s_texts = texts.ToDictionary(t => t, t => t.text);
     }
 }

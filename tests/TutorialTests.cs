@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+    [Fact]
+    public void TutorialShowsMoveEatGrowThenLeadsToLevel1()
+    {
+        Play.Start("MainMenu");
+        Game.Press("GoToControlsSplashScreen");
+        Game.Wait(1.2f);
+        Assert.Equal("TouchAndHoldScene", Play.Scene);
+        Assert.Equal("Touch and hold to move", Play.Text("MoveText"));
+        Assert.Null(GameObject.Find("EatText"));
+        Assert.Null(GameObject.FindGameObjectWithTag("Enemy"));
+        Game.Wait(3.1f);
+        Input.SetTouch(TouchPhase.Stationary, new Vector2(Camera.ScreenWidth / 2, Camera.ScreenHeight));
+        Game.Wait(0.1f);
+        Assert.Null(GameObject.Find("MoveText"));
+        Assert.Equal("Eat the dwarf", Play.Text("EatText"));
+        Assert.NotNull(GameObject.FindGameObjectWithTag("Enemy"));
+        Game.Wait(0.5f);
+        Input.SetTouch(TouchPhase.Ended, new Vector2(Camera.ScreenWidth / 2, Camera.ScreenHeight / 2));
+        Assert.Equal("0", Play.Text("DwarfCount"));
+        Assert.Null(GameObject.Find("EatText"));
+        Assert.Equal("Eat dwarves to grow", Play.Text("GrowText"));
+        Game.Wait(1.5f);
+        Assert.Equal("TouchAndHoldScene", Play.Scene);
+        Game.Wait(0.6f);
+        Assert.Equal("LoadingScene", Play.Scene);
+        Assert.Equal("Level1", SceneSwitchInfo.m_sceneToLoad);
+    }
+
+    [Fact]
+    public void MenuMusicHandsOverThroughTheBridgeToTheLevelMusic()
+    {
+        Play.Start("MainMenu");
+        Game.Wait(0.5f);
+        Play.Load("LevelSelect");
+        Play.Load("Level1");
+        List<string> heard = new List<string>();
+        for (int frame = 0; frame < Game.Frames(8.0f); frame++)
+        {
+            Engine.Frame();
+            AudioSource[] playing = GameObject.FindGameObjectsWithTag("Music").Select(m => m.GetComponent<AudioSource>()).Where(s => s.isPlaying).ToArray();
+            Assert.True(playing.Length <= 1);
+            if (playing.Length == 1 && (heard.Count == 0 || heard[heard.Count - 1] != playing[0].name))
+            {
+                heard.Add(playing[0].name);
+            }
+        }
+        Assert.Equal(new[] { "MenuMusic", "MusicBridge(Clone)", "LevelMusic(Clone)" }, heard);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Music"));
+    }
+}
