@@ -19,10 +19,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Return,
         Escape,
-        Space,
     }
 
     public enum TouchPhase
@@ -31,7 +29,6 @@ namespace UnityEngine
         Moved,
         Stationary,
         Ended,
-        Canceled,
     }
 
     public struct Touch
