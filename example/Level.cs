@@ -240,9 +240,8 @@ public static partial class Game
             Label("MoveText", hints, "Touch and hold to move", "moveText");
             Label("EatText", hints, "Eat the dwarf", "eatText");
             Label("GrowText", hints, "Eat dwarves to grow", "growText");
-            Add<MoveEatGrow>(Make("EventSystem"));
             ControlSplashTimer splashTimer = Add<ControlSplashTimer>(Make("ControlSplashTimer"));
-            splashTimer.eventSystem = GameObject.Find("EventSystem");
+            splashTimer.eventSystem = Add<MoveEatGrow>(Make("EventSystem")).gameObject;
             splashTimer.delay = 2.0f;
         }
         DwarfSpawnController spawner = Add<DwarfSpawnController>(Make("DwarfSpawner"));
