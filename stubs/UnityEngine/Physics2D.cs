@@ -56,21 +56,33 @@ namespace UnityEngine
             get { return 0.0f; }
         }
 
+        private Vector2 WorldHalfExtents
+        {
+            get
+            {
+                Vector2 half = Vector3.Scale(HalfExtents, transform.lossyScale);
+                return new Vector2(Mathf.Abs(half.x), Mathf.Abs(half.y));
+            }
+        }
+
+        private float WorldRadius
+        {
+            get { return Radius * System.Math.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)); }
+        }
+
         internal bool Overlaps(Vector2 point, float radius, Vector2 halfExtents)
         {
-            Vector2 half = Vector3.Scale(HalfExtents, transform.lossyScale);
+            Vector2 half = WorldHalfExtents;
             Vector2 offset = (Vector2)transform.position - point;
-            float dx = System.Math.Max(0.0f, Mathf.Abs(offset.x) - Mathf.Abs(half.x) - halfExtents.x);
-            float dy = System.Math.Max(0.0f, Mathf.Abs(offset.y) - Mathf.Abs(half.y) - halfExtents.y);
-            float reach = Radius * System.Math.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y)) + radius;
+            float dx = System.Math.Max(0.0f, Mathf.Abs(offset.x) - half.x - halfExtents.x);
+            float dy = System.Math.Max(0.0f, Mathf.Abs(offset.y) - half.y - halfExtents.y);
+            float reach = WorldRadius + radius;
             return dx * dx + dy * dy <= reach * reach;
         }
 
         internal bool Overlaps(Collider2D other)
         {
-            float scale = System.Math.Max(Mathf.Abs(other.transform.lossyScale.x), Mathf.Abs(other.transform.lossyScale.y));
-            Vector2 half = Vector3.Scale(other.HalfExtents, other.transform.lossyScale);
-            return Overlaps(other.transform.position, other.Radius * scale, new Vector2(Mathf.Abs(half.x), Mathf.Abs(half.y)));
+            return Overlaps(other.transform.position, other.WorldRadius, other.WorldHalfExtents);
         }
     }
 
