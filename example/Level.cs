@@ -233,7 +233,7 @@ public static partial class Game
         outroInstancer.transitionFrom = Engine.Prefab(MenuMusic());
         outroInstancer.transitionTo = Engine.Prefab(Music("MusicBridge", 2.0f, 0.0f, 1.0f));
         AudioBridge bridge = Add<AudioBridge>(outroInstancer.transitionTo);
-        bridge.bridgeTo = Engine.Prefab(Music("LevelMusic", 8.0f, 0.0f, 4.0f));
+        bridge.bridgeTo = Engine.Prefab(Add<DoNotDestroy>(Music("LevelMusic", 8.0f, 0.0f, 4.0f)).gameObject);
         if (tutorial)
         {
             Transform hints = Make("Hints").transform;

@@ -34,14 +34,25 @@ public class TutorialTests
     }
 
     [Fact]
-    public void MenuMusicHandsOverThroughTheBridgeToTheLevelMusic()
+    public void MenuMusicHandsOverThroughTheBridgeToTheLevelMusicWhichLastsUntilTheMenu()
     {
         Play.Start("MainMenu");
         Game.Wait(0.5f);
         Play.Load("LevelSelect");
         Play.Load("Level1");
+        Assert.Equal(new[] { "MenuMusic", "MusicBridge(Clone)", "LevelMusic(Clone)" }, Listen(8.0f));
+        Game.Press("PauseGame");
+        Game.Press("RestartGame");
+        Assert.Equal(new[] { "LevelMusic(Clone)" }, Listen(1.0f));
+        Play.Load("MainMenu");
+        Assert.Equal(new[] { "LevelMusic(Clone)", "MenuMusic" }, Listen(4.5f));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Music"));
+    }
+
+    private static List<string> Listen(float seconds)
+    {
         List<string> heard = new List<string>();
-        for (int frame = 0; frame < Game.Frames(8.0f); frame++)
+        for (int frame = 0; frame < Game.Frames(seconds); frame++)
         {
             Engine.Frame();
             AudioSource[] playing = GameObject.FindGameObjectsWithTag("Music").Select(m => m.GetComponent<AudioSource>()).Where(s => s.isPlaying).ToArray();
@@ -51,7 +62,6 @@ public class TutorialTests
                 heard.Add(playing[0].name);
             }
         }
-        Assert.Equal(new[] { "MenuMusic", "MusicBridge(Clone)", "LevelMusic(Clone)" }, heard);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Music"));
+        return heard;
     }
 }
