@@ -121,14 +121,14 @@ namespace UnityEngine
         private const float RaycastStep = 0.02f;
         private static HashSet<(Collider2D, Collider2D)> s_touching = new HashSet<(Collider2D, Collider2D)>();
 
-        private static List<Collider2D> Colliders()
+        private static List<Collider2D> Colliders(int layerMask)
         {
-            return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
+            return Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            List<Collider2D> colliders = Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
+            List<Collider2D> colliders = Colliders(layerMask);
             direction.Normalize();
             for (float travelled = 0.0f; travelled <= distance; travelled += RaycastStep)
             {
@@ -143,7 +143,7 @@ namespace UnityEngine
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
-            return Colliders().FirstOrDefault(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.Overlaps(point, radius, Vector2.zero));
+            return Colliders(layerMask).FirstOrDefault(c => c.Overlaps(point, radius, Vector2.zero));
         }
 
         internal static void Simulate(float seconds)
@@ -152,7 +152,7 @@ namespace UnityEngine
             {
                 body.Step(seconds);
             }
-            List<Collider2D> colliders = Colliders();
+            List<Collider2D> colliders = Colliders(~0);
             HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
