@@ -73,10 +73,12 @@ public class EnemyTests
     [Fact]
     public void SpawnedDwarvesHeadForTheNearestEscapePointAndYarnStunsBigOnes()
     {
-        Round.Start("Level2");
+        Play.Start("Level2");
         DwarfSpawnController spawner = Object.FindObjectOfType<DwarfSpawnController>();
         AIDestinationSetter[] spawned = Object.FindObjectsOfType<AIDestinationSetter>().Where(d => d.name == "Dwarf(Clone)").ToArray();
-        Assert.Equal(3, spawned.Length);
+        Vector3 zone = GameObject.Find("SpawnZone").transform.position;
+        Assert.Equal(new[] { zone + At(0.0f, 1.0f), zone + At(-1.0f, 0.0f), zone + At(1.0f, 0.0f) }, spawned.Select(d => d.transform.position));
+        Game.Wait(3.1f);
         Assert.All(spawned, d => Assert.Equal("EscapePoint", d.target.tag));
         Game.Wait(spawner.m_secondsBetweenSpawns - 0.6f);
         int count = Object.FindObjectsOfType<AIDestinationSetter>().Count(d => d.name == "Dwarf(Clone)");
@@ -105,13 +107,23 @@ public class EnemyTests
         Game.Wait(0.1f);
         Assert.Equal(dwarf.transform.position, GameObject.Find("SlowEffect(Clone)").transform.position);
         Assert.Equal(2.0f, path.maxSpeed);
+        GameObject secondTrap = new GameObject("SlowTrap") { tag = "SlowTrap" };
+        secondTrap.AddComponent<BoxCollider2D>().isTrigger = true;
+        dwarf.transform.position = secondTrap.transform.position = GameObject.Find("SlowTrap").transform.position;
+        Game.Wait(0.1f);
+        dwarf.transform.position = At(-3.0f, -5.0f);
+        Game.Wait(0.1f);
+        Assert.Equal(2.0f, path.maxSpeed);
 
         dwarf.transform.position = GameObject.Find("StunTrap").transform.position;
         Game.Wait(0.1f);
         Assert.Equal(0.0f, path.maxSpeed);
         Assert.True(dwarf.GetComponentInChildren<Animator>().GetBool("Frozen"));
         Assert.NotNull(GameObject.Find("StunnedEffect(Clone)"));
-        Game.Wait(2.0f);
+        dwarf.transform.position = At(-3.0f, 5.0f);
+        Game.Wait(0.1f);
+        dwarf.transform.position = GameObject.Find("StunTrap").transform.position;
+        Game.Wait(2.5f);
         Assert.Equal(2.0f, path.maxSpeed);
         Assert.False(dwarf.GetComponentInChildren<Animator>().GetBool("Frozen"));
     }

@@ -76,6 +76,14 @@ public class LevelTests
         Assert.Equal(1.0f, Play.Find<Image>("BronzeDwarf").color.a);
         Assert.Equal("Level complete!", Play.Text("CompletionText"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level1DwarvesEarned"));
+
+        player = Round.Start();
+        gameManager = Play.Find<GameManager>("GameManager");
+        player.GetComponent<PlayerSizeController>().m_curNumDwarvesEaten = gameManager.m_bronzeDwarfCount;
+        gameManager.timeRemaining = 0.01f;
+        Game.Wait(0.1f);
+        Assert.Equal("Sorry, try again", Play.Text("FailureText"));
+        Assert.Equal(-1, PlayerPrefs.GetInt("LatestLevelCompleted", -1));
     }
 
     [Fact]

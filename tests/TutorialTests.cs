@@ -47,6 +47,10 @@ public class TutorialTests
         Play.Load("MainMenu");
         Assert.Equal(new[] { "LevelMusic(Clone)", "MenuMusic" }, Listen(4.5f));
         Assert.Single(GameObject.FindGameObjectsWithTag("Music"));
+        AudioManager audioManager = Object.FindObjectOfType<AudioManager>();
+        audioManager.PlaySound(Object.FindObjectOfType<MenuSound>().menuSelectSound, true);
+        Game.Wait(0.5f);
+        Assert.True(audioManager.GetComponent<AudioSource>().isPlaying);
     }
 
     private static List<string> Listen(float seconds)

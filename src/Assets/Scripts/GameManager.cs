@@ -326,10 +326,10 @@ public class GameManager : MonoBehaviour
         }
 
         // only save in the furthest level in case a player wants to play in a different order for some reason...
-        if (m_playerSizeController.m_curNumDwarvesEaten < m_bronzeDwarfCount)
+        if (m_playerSizeController.m_curNumDwarvesEaten <= m_bronzeDwarfCount)
         {
             PlayerPrefs.Save();
-            return; // exit early if bronze count not reached
+            return; // exit early if bronze count not passed
         }
 
         string latestLevelCompletedString = "LatestLevelCompleted";

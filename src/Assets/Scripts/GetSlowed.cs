@@ -15,7 +15,10 @@ public class GetSlowed : MonoBehaviour
         if (collision.tag == "SlowTrap")
         {
             // get the current speed and then reduce it by the slowfactor
-            current_speed = gameObject.GetComponentInParent<AIPath>().maxSpeed;
+            if (!slowed)
+            {
+                current_speed = gameObject.GetComponentInParent<AIPath>().maxSpeed;
+            }
             
             gameObject.GetComponentInParent<AIPath>().maxSpeed = current_speed * slowFactor;
 

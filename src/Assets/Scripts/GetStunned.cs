@@ -40,7 +40,7 @@ public class GetStunned : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.tag == "StunTrap" && !stunned) // if trap is "StunTrap" and the enemy is not stunned
+        if (collision.tag == "StunTrap" && !stunned && !frozen) // if trap is "StunTrap" and the enemy is not stunned or still frozen
         {
             // spawn effect
             GameObject effect = Instantiate(stunnedEffect, gameObject.GetComponentInParent<Transform>().position, stunnedEffect.transform.rotation);

@@ -21,6 +21,13 @@ public class AudioManager : MonoBehaviour
     {
         src.clip = clip;
         src.loop = isLooping;
-        src.PlayOneShot(clip);
+        if (isLooping)
+        {
+            src.Play();
+        }
+        else
+        {
+            src.PlayOneShot(clip);
+        }
     }
 }
