@@ -44,11 +44,6 @@ namespace UnityEngine
             return (T)(Object)Engine.Copy((GameObject)(Object)original, null, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)(Object)Engine.Copy((GameObject)(Object)original, parent, false, Vector3.zero, Quaternion.identity);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)(Object)Engine.Copy((GameObject)(Object)original, null, true, position, rotation);
@@ -91,7 +86,6 @@ namespace UnityEngine
     {
         internal List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
-        internal bool m_isPrefab;
         internal bool m_dontDestroyOnLoad;
 
         public string tag = "Untagged";
