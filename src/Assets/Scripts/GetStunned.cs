@@ -43,7 +43,7 @@ public class GetStunned : MonoBehaviour
         if (collision.tag == "StunTrap" && !stunned && !frozen) // if trap is "StunTrap" and the enemy is not stunned or still frozen
         {
             // spawn effect
-            GameObject effect = Instantiate(stunnedEffect, gameObject.GetComponentInParent<Transform>().position, stunnedEffect.transform.rotation);
+            Instantiate(stunnedEffect, gameObject.GetComponentInParent<Transform>().position, stunnedEffect.transform.rotation);
             StartCoroutine(GetStunnedForSeconds(stunTime));
             stunned = true;
         }

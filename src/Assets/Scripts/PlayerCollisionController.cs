@@ -14,8 +14,7 @@ public class PlayerCollisionController : MonoBehaviour
     {
         if (collision.tag == "Enemy")
         {
-            GameObject g = collision.gameObject;
-            m_sizeController.HandleEnemyCollision(g);
+            m_sizeController.HandleEnemyCollision(collision.gameObject);
             return;
         }
 
