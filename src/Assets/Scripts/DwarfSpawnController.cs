@@ -43,11 +43,10 @@ public class DwarfSpawnController : MonoBehaviour
     void SpawnDwarf(GameObject spawnZone, Vector2 offset)
     {
         Vector3 newOffSet = new Vector3(offset.x, offset.y, 0);
-        Transform rat = spawnZone.transform;
-        GameObject instantiatedRat = Instantiate(m_dwarf, rat.position + newOffSet, m_dwarf.transform.rotation);
-        instantiatedRat.GetComponent<DetectPlayer>().enabled = false;
-        m_destination = instantiatedRat.GetComponent<AIDestinationSetter>();
-        m_destination.target = GetNearsetEscapePoint(instantiatedRat.transform);
+        GameObject instantiatedDwarf = Instantiate(m_dwarf, spawnZone.transform.position + newOffSet, m_dwarf.transform.rotation);
+        instantiatedDwarf.GetComponent<DetectPlayer>().enabled = false;
+        m_destination = instantiatedDwarf.GetComponent<AIDestinationSetter>();
+        m_destination.target = GetNearsetEscapePoint(instantiatedDwarf.transform);
     }
 
 
